@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class OnInterstitialCalled : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+    void Update()
+    {
+
+    }
+
+    void OnEnable()
+    {
+    }
+
+    void OnDisable()
+    {
+    }
+
+
+}
