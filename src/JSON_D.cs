@@ -34,7 +34,7 @@ public class JSON_D : MonoBehaviour
 
 	void Awake()
 	{
-
+		ShowAdIcons();
 	}
 
 	void Update()

@@ -1,0 +1,2 @@
+// Stand-in for the HOTween tweening library: the scripts only name its namespace.
+namespace Holoville.HOTween { }
