@@ -427,15 +427,14 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 			}
 			soundManagerGamePlayHandler.playGp(false);
 			// Until RateUs is set, the prompt appears every fourth completion. RateIt starts at 1,
-			// so it shows on the third completion (RateIt reaches 4), then on the seventh (8), and
-			// so on. The early return skips the score text, and the rating buttons finish with
-			// HelperLevelComplete.
+			// so it shows on the fourth completion (RateIt reads 4), then on the eighth (8), and
+			// so on. The score text below is set while the prompt waits, and the rating buttons
+			// finish with HelperLevelComplete.
 			if( PlayerPrefs.GetInt("RateUs", 0) == 0 ) {
 				if ( PlayerPrefs.GetInt ("RateIt", 1) % 4 == 0 ) {
 					PlayerPrefs.SetInt ("RateIt", PlayerPrefs.GetInt ("RateIt", 1) + 1);
 
 					RateUsDialogue.SetActive (true);
-					return;
 
 				} else {
 					PlayerPrefs.SetInt ("RateIt", PlayerPrefs.GetInt ("RateIt", 1) + 1);

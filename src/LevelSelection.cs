@@ -129,9 +129,10 @@ public class LevelSelection : MonoBehaviour {
 
 	public void RewardedVideoCompleted()
 	{
-		// Adds one unlocked level per completed video. levelOpen is read only in Start, so the
-		// buttons update only after the scene reloads.
+		// Adds one unlocked level per completed video and reads levelOpen again, so that Update
+		// opens its button at once.
 		PlayerPrefs.SetInt("LevelOpen",PlayerPrefs.GetInt("LevelOpen") + 1);
+		levelOpen = PlayerPrefs.GetInt("LevelOpen");
 		watchVideoPanel.SetActive (false);
 	}
 }

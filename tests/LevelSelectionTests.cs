@@ -23,6 +23,7 @@ public class LevelSelectionTests : Game
         Engine.Click("WatchVideo");
         Assert.Equal(4, PlayerPrefs.GetInt("LevelOpen"));
         Assert.False(Active("WatchVideoPanel"));
+        Assert.True(Open("Level4"));
         Engine.Click("Level2");
         Assert.Equal(2, LevelSelection.LevelSelect);
         Assert.Equal("LoadingScene", Application.loadedLevelName);

@@ -161,6 +161,24 @@ public class LevelTests : Game
     }
 
     [Fact]
+    public void RatingPromptComesOnEveryFourthCompletionWithTheScore()
+    {
+        PlayerPrefs.SetInt("RateIt", 3);
+        Begin(1);
+        G.level_complete_dailoug();
+        Assert.False(Active("RateUsDialog"));
+        Begin(1);
+        G.level_complete_dailoug();
+        Assert.True(Active("RateUsDialog"));
+        Assert.False(Active("LevelComplete"));
+        Assert.Equal("200", G.ScoreText.text);
+        Engine.Click("RateUs");
+        Assert.Contains("Rate app", Log);
+        Assert.True(Active("LevelComplete"));
+        Assert.Equal("200", G.ScoreText.text);
+    }
+
+    [Fact]
     public void FailAndCompleteHappenOnceALevel()
     {
         Begin(2);
