@@ -31,7 +31,7 @@ public class MenuTests : Game
         NewRun();
         Engine.Run(1.2f);
         Assert.Contains("Downloading Failed with error", Log);
-        Assert.Equal(0, Find("Icons").transform.childCount);
+        Assert.Empty(Find("AdIcons").GetComponent<JSON_D>().someClass);
         Assert.InRange(Find("LoadingBar").GetComponent<Image>().fillAmount, 0.02f, 0.04f);
         Assert.False(JSON_Interstitials.initializedInterstitials);
     }
@@ -40,9 +40,9 @@ public class MenuTests : Game
     public void AdIconsAreDownloadedSavedAndOpenTheirLinks()
     {
         Engine.Run(0.2f);
-        var icons = Find("Icons").transform;
-        Assert.Equal(2, icons.childCount);
-        Assert.NotNull(icons.GetChild(1).GetComponent<Image>().sprite);
+        var icons = Find("AdIcons").GetComponent<JSON_D>().someClass;
+        Assert.Equal(2, icons.Count);
+        Assert.NotNull(icons[1].assingedButton.image.sprite);
         Assert.True(File.Exists(dataPath + "/icon2.png"));
         Engine.Click("Icon(Clone)");
         Assert.Contains("Open URL https://apps.example/road-racer", Log);
@@ -57,7 +57,7 @@ public class MenuTests : Game
         NewRun();
         Engine.Run(0.2f);
         Assert.Contains("Loading from the device", Log);
-        Assert.Equal(2, Find("Icons").transform.childCount);
+        Assert.Equal(2, Find("AdIcons").GetComponent<JSON_D>().someClass.Count);
     }
 
     [Fact]
