@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -281,7 +282,7 @@ public static class Scenes
         }
         int selected = Math.Clamp(PlayerPrefs.GetInt(GameConstants.currentLevelPref, 1), 1, 10);
         var level = g.totalLevels[selected].GetComponent<LevelsArchitecture>();
-        g.Truck = selected == 3 ? level.Helicopter : level.transform.Find(driven[selected]).gameObject;
+        g.Truck = level.vehicle.Append(level.Helicopter).First(v => v.name == driven[selected]);
         g.Truck.GetComponent<Rigidbody>().isKinematic = true;
     }
 }
