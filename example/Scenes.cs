@@ -263,10 +263,10 @@ public static class Scenes
             la.HeliArrow.AddComponent<LookAtTargetController>();
             la.arrow = Make("Arrow", root);
             la.arrow.AddComponent<Arrowm>();
-            la.ParkingObjects = new GameObject[3];
-            for (int p = 0; p < 3; p++)
+            la.ParkingObjects = new GameObject[2];
+            for (int p = 0; p < 2; p++)
             {
-                var parking = la.ParkingObjects[p] = Make("Parking" + (p + 1), root, p == 0);
+                var parking = la.ParkingObjects[p] = Make("Parking" + (p + 1), root, false);
                 parking.transform.position = new Vector3(0, 0, 100 * (p + 1));
                 parking.AddComponent<Collider>();
                 parking.AddComponent<ParkingTrigger>().last = p == 1;

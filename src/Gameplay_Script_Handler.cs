@@ -250,6 +250,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 		}
 		this.gameObject.GetComponent<TimeScript> ().Stop = false;
 		StartCoroutine(disable_game_play_buttons_on_start(2f));
+		isObjectiveOk = true;
 		Truck.GetComponent<Rigidbody>().isKinematic = false;
 		Invoke ("Rcc_CameraGet", 1);
 	}
@@ -258,7 +259,6 @@ public class Gameplay_Script_Handler : MonoBehaviour {
     IEnumerator disable_game_play_buttons_on_start(float disable_time)
     {
 	yield return new WaitForSeconds(disable_time);
-	// This level list differs from the one in resume_game_play, which uses 12 where this uses 11.
 	if (selectedLevel_Prefs == 1 || selectedLevel_Prefs == 8 || selectedLevel_Prefs == 11 || selectedLevel_Prefs == 14) 
 	{
 		gp_4.SetActive(false);
@@ -337,23 +337,25 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 		soundManagerGamePlayHandler.playGp (true);
 		Time.timeScale = 1;
 		pause_dailoug.SetActive (false);
-		Truck.GetComponent<Rigidbody>().isKinematic = false;
+		Truck.GetComponent<Rigidbody>().isKinematic = !isObjectiveOk;
 	}
 
 	public void resume_game_play()
 	{
 		soundManagerGamePlayHandler.playButtonClickedSound();
-		isCameraGet = true;
+		isCameraGet = Rcc_maincamera != null;
 		// 70 * Time.deltaTime depends on the current frame time. At a delta of 0.016 s the camera
-		// is raised about 1.1 units above camPos.
+		// is raised about 1.1 units above camPos. Before the camera is found there is none to move,
+		// and before the objective is closed the truck stays held.
+		if (isCameraGet)
 		Rcc_maincamera.transform.localPosition = new Vector3 (camPos.transform.localPosition.x, camPos.transform.localPosition.y + 70 * Time.deltaTime, camPos.transform.localPosition.z);
-		Truck.GetComponent<Rigidbody>().isKinematic = false;
+		Truck.GetComponent<Rigidbody>().isKinematic = !isObjectiveOk;
 		foreach (AudioListener a in audio) 
 		{
 			a.enabled = true;
 		}
 		soundManagerGamePlayHandler.playGp (true);
-		if (selectedLevel_Prefs == 1 || selectedLevel_Prefs == 8 || selectedLevel_Prefs == 12 || selectedLevel_Prefs == 14) 
+		if (selectedLevel_Prefs == 1 || selectedLevel_Prefs == 8 || selectedLevel_Prefs == 11 || selectedLevel_Prefs == 14) 
 		{
 			gp_4.SetActive(false);
 		}

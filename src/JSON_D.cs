@@ -58,7 +58,7 @@ public class JSON_D : MonoBehaviour
 			if (Application.internetReachability == NetworkReachability.NotReachable)
 			{
 				Debug.Log("No Internet");
-				yield return null;
+				yield break;
 			}
 			WWW www = new WWW(url);
 			yield return www;
@@ -105,6 +105,7 @@ public class JSON_D : MonoBehaviour
 							print("Downloading from the web");
 							parsejson.image = www.texture;
 							byte[] bytes = parsejson.image.EncodeToJPG();
+							if (string.IsNullOrEmpty(www.error))
 							System.IO.File.WriteAllBytes(Application.persistentDataPath + jsonvale["buttons"][i]["filename"].ToString(), bytes);
 						}
 						imageContainer.instance.images.Add(Sprite.Create(parsejson.image, new Rect(0, 0, parsejson.image.width, parsejson.image.height), new Vector2(0, 0)));

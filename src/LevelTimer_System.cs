@@ -38,9 +38,9 @@ public class LevelTimer_System : MonoBehaviour {
 				
 			}
 			directionalLight.transform.Rotate( Time.deltaTime/dividingFactor,0,0);
-			// Exact float equality with 90 may never match, in which case the intensity keeps
-			// rising. The else branch also triggers whenever x reads 90 or more.
-			if(directionalLight.transform.eulerAngles.x == 90)
+			// x reads back below 90 once the light has turned past it, so the top is taken as x
+			// within this frame's turn of 90. The else branch also triggers whenever x reads 90 or more.
+			if(Mathf.Abs(directionalLight.transform.eulerAngles.x - 90) <= Time.deltaTime/dividingFactor)
 			{
 				toggle_sunlight = true;
 			}

@@ -248,9 +248,9 @@ public class LevelsArchitecture : MonoBehaviour
             Rcccontrol.SetActive(false);
             RcMainCam.SetActive(false);
             Helicopter.gameObject.transform.GetChild(0).gameObject.SetActive(true);
-            // Counter was already incremented by Parking_Done, so here it points past the parking
-            // just shown.
-            HeliArrow.GetComponent<LookAtTargetController>().Target = ParkingObjects[Counter].transform;
+            // Counter was already incremented by Parking_Done (or is 1 at the start), so the parking
+            // just shown is the one before it.
+            HeliArrow.GetComponent<LookAtTargetController>().Target = ParkingObjects[Counter - 1].transform;
             ShipButtonsActive();
             if (selectedLevel_Prefs == 3 || selectedLevel_Prefs == 9)
             {
@@ -266,6 +266,7 @@ public class LevelsArchitecture : MonoBehaviour
     /// </summary>
     public void HelicopterActive()
     {
+        ParkingObjects[0].SetActive(true);
         StartCoroutine(ParkVehicleInTruck());
     }
     public void ButtonsActive()
@@ -477,6 +478,7 @@ public class LevelsArchitecture : MonoBehaviour
         RcMainCam.SetActive(true);
         vehicle[GameConstants.vehicleNo].transform.position = trailertruckspawn.position;
         vehicle[GameConstants.vehicleNo].transform.eulerAngles = trailertruckspawn.transform.eulerAngles;
+        ParkingObjects[0].SetActive(true);
         RcMainCam.GetComponent<RCC_Camera>().SetPlayerCar(vehicle[GameConstants.vehicleNo]);
         StartCoroutine("simplestart");
     }

@@ -13,9 +13,10 @@ public class LocalInterstitialCall : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		if (instance != this)
+		if (instance != null && instance != this)
 		{
-			Destroy(instance);
+			Destroy(gameObject);
+			return;
 		}
 		else
 		{

@@ -36,7 +36,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
             RemoveAdsButton.SetActive(false);
         }
 
-        // The menu reads the last level it started, default 1; it is used only to open mission 2.
+        // The menu reads the last level it started, default 1.
         selectedLevel_Prefs = PlayerPrefs.GetInt(GameConstants.currentLevelPref,1);
        
 
@@ -78,8 +78,8 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
         }
         soundManagerGamePlayhandler.PlayMainMenuMusic();
 
-        // Reaching level 5 opens mission 2 and level[5] whatever the unlock count is.
-        if (selectedLevel_Prefs >= 5)
+        // Unlocking level 5 opens mission 2 and level[5].
+        if (PlayerPrefs.GetInt(GameConstants.unlockLevelPref, 1) >= 5)
         {
             Mission2.gameObject.GetComponent<Button>().interactable = true;
             level[5].GetComponent<Button>().interactable = true;

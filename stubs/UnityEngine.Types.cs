@@ -43,7 +43,16 @@ namespace UnityEngine
             set => eulerAngles = value.eulerAngles;
         }
 
-        public void Rotate(float x, float y, float z) => eulerAngles = Quaternion.Normalize(eulerAngles + new Vector3(x, y, z));
+        /// <summary>
+        /// Turns about the axes. As in the engine, a pitch past 90 degrees reads back below 90 with
+        /// heading and roll turned half round (a roll of 180 marks that reading), and turns on from there.
+        /// </summary>
+        public void Rotate(float x, float y, float z)
+        {
+            var e = eulerAngles.z == 180 ? new Vector3(180 - eulerAngles.x, eulerAngles.y + 180, 0) : eulerAngles;
+            e = Quaternion.Normalize(e + new Vector3(x, y, z));
+            eulerAngles = e.x > 90 && e.x < 270 ? Quaternion.Normalize(new Vector3(180 - e.x, e.y + 180, e.z + 180)) : e;
+        }
         public void Translate(Vector3 translation) => position = position + rotation * translation;
         public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position);
     }
@@ -167,6 +176,11 @@ namespace UnityEngine
     {
         static readonly System.Random random = new System.Random();
         public static int Range(int min, int max) => random.Next(min, max);
+    }
+
+    public static class Mathf
+    {
+        public static float Abs(float f) => Math.Abs(f);
     }
 
     public static class Debug

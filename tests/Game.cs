@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +35,7 @@ public abstract class Game : IDisposable
         imageContainer.jsonDownloaded = imageContainer.iconsLoaded = false;
         JSON_Interstitials.initializedInterstitials = JSON_Interstitials.exitInterstitialinitialized = false;
         MissionSelection.MissionSelect = 1;
+        typeof(LocalInterstitialCall).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         ConsoliAds.Instance.videoAvailable = true;
         Scenes.Register();
         Engine.Start(scene);

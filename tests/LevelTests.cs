@@ -81,7 +81,12 @@ public class LevelTests : Game
         Assert.False(Active("Dislike"));
         Assert.False(G.lts.limitTill_now);
         Engine.Run(3.1f);
-        Assert.NotEqual(1, G.lts.directionalLight.GetComponent<Light>().intensity);
+        var light = G.lts.directionalLight.GetComponent<Light>();
+        Assert.NotEqual(1, light.intensity);
+        Engine.Run(8.5f);
+        float rising = light.intensity;
+        Engine.Run(2);
+        Assert.True(light.intensity < rising);
     }
 
     [Fact]
@@ -124,7 +129,10 @@ public class LevelTests : Game
         la = Drive(3);
         Assert.True(Active("HeliControls") && Active("HeliCamera"));
         Assert.False(Active("RCCControls") || Active("RCCCamera"));
-        Engine.Enter("Parking1");
+        Assert.Same(la.ParkingObjects[0].transform, la.HeliArrow.GetComponent<LookAtTargetController>().Target);
+        Assert.True(Engine.Enter("Parking1"));
+        Engine.Run(0.1f);
+        Assert.Same(la.ParkingObjects[1].transform, la.HeliArrow.GetComponent<LookAtTargetController>().Target);
         Engine.Enter("Parking2");
         Engine.Run(1);
         Assert.True(Active("LevelComplete"));
@@ -222,6 +230,13 @@ public class LevelTests : Game
     [Fact]
     public void PauseFreezesAndResumeRestartAndHomeLeaveIt()
     {
+        Begin(2);
+        Engine.Run(3);
+        Assert.True(Active("Objective"));
+        Engine.Press(KeyCode.Escape);
+        Engine.Click("Resume");
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(G.Truck.GetComponent<Rigidbody>().isKinematic);
         Drive(2);
         Engine.Run(1.1f);
         Engine.Click("Pause");

@@ -25,7 +25,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void LoadingBarStaysSlowAndNothingIsBuiltWhenTheDownloadFails()
+    public void LoadingBarStaysSlowAndNothingIsBuiltOrSavedWhenADownloadFails()
     {
         Environment.SetEnvironmentVariable("WWW_BASE", new Uri(dataPath).AbsoluteUri);
         NewRun();
@@ -34,6 +34,11 @@ public class MenuTests : Game
         Assert.Empty(Find("AdIcons").GetComponent<JSON_D>().someClass);
         Assert.InRange(Find("LoadingBar").GetComponent<Image>().fillAmount, 0.02f, 0.04f);
         Assert.False(JSON_Interstitials.initializedInterstitials);
+
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "data", "local_ads.json"), dataPath + "/local_ads.json");
+        NewRun();
+        Engine.Run(0.2f);
+        Assert.False(File.Exists(dataPath + "/icon1.png"));
     }
 
     [Fact]
@@ -83,7 +88,8 @@ public class MenuTests : Game
         Assert.Contains("Open URL http://studio.example/privacy.html", Log);
         Assert.Contains("Feedback email", Log);
 
-        PlayerPrefs.SetInt(GameConstants.currentLevelPref, 5);
+        PlayerPrefs.SetInt(GameConstants.unlockLevelPref, 7);
+        PlayerPrefs.SetInt(GameConstants.currentLevelPref, 2);
         log.GetStringBuilder().Clear();
         Engine.Load(0);
         Engine.Run(0.04f);
@@ -200,5 +206,13 @@ public class MenuTests : Game
         Assert.Contains("Open URL https://play.google.com/store/apps/details?id=com.example.transportgame", Log);
         Assert.Contains("Open URL https://play.google.com/store/apps/developer?id=Example%20Studio&hl=en", Log);
         Assert.Contains("Ad shown (2)", Log);
+
+        Engine.Load("Level1");
+        Engine.Frame();
+        Assert.True(Active("LocalInterstitials"));
+        Engine.Load(0);
+        Engine.Frame();
+        Engine.Click("LocalAd");
+        Assert.True(Active("InterstitialCanvas"));
     }
 }
