@@ -88,7 +88,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 		// totalLevels is indexed directly by the level number, so element 0 is never activated by
 		// this path.
 		if(selectedLevel_Prefs <= 15)
-		loadNextLevel (selectedLevel_Prefs);
+		loadLevel (selectedLevel_Prefs);
 	}
 
 	/// <summary>
@@ -303,7 +303,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 	public void ResetJeep()
     {
 	 	soundManagerGamePlayHandler.playButtonClickedSound();
-		// Indexes totalLevels by level number, matching loadNextLevel.
+		// Indexes totalLevels by level number, matching loadLevel.
 		totalLevels[selectedLevel_Prefs].GetComponent<LevelsArchitecture>().ResetVehicle();
     }
 
@@ -537,7 +537,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 	
 	}
 
-	void loadNextLevel(int levelNumber)
+	void loadLevel(int levelNumber)
 	{
 		print ("levelNumber = "+levelNumber);
 		Debug.Log ("in if statement" + totalLevels.Length);

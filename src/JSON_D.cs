@@ -79,39 +79,39 @@ public class JSON_D : MonoBehaviour
 
 	IEnumerator Processjson(string jsonString)
 	{
-		JsonData jsonvale = JsonMapper.ToObject(jsonString);
-		count = jsonvale["buttons"].Count;
+		JsonData jsonData = JsonMapper.ToObject(jsonString);
+		count = jsonData["buttons"].Count;
 		if (!initialized)
 		{
-			for (int i = 0; i < jsonvale["buttons"].Count; i++)
+			for (int i = 0; i < jsonData["buttons"].Count; i++)
 			{
 				parseJSON parsejson = new parseJSON();
 				Debug.Log(Time.deltaTime);
 				{
 					if (imageContainer.instance.images.Count < count || imageContainer.instance.images[i] == null)
 					{
-						if (System.IO.File.Exists(Application.persistentDataPath + jsonvale["buttons"][i]["filename"].ToString()))
+						if (System.IO.File.Exists(Application.persistentDataPath + jsonData["buttons"][i]["filename"].ToString()))
 						{
 							print("Loading from the device" + Application.persistentDataPath);
-							byte[] bytes = System.IO.File.ReadAllBytes(Application.persistentDataPath + jsonvale["buttons"][i]["filename"].ToString());
+							byte[] bytes = System.IO.File.ReadAllBytes(Application.persistentDataPath + jsonData["buttons"][i]["filename"].ToString());
 							parsejson.image = new Texture2D(8, 8);
 							parsejson.image.LoadImage(bytes);
 						}
 						else
 						{
-							WWW www = new WWW(jsonvale["buttons"][i]["image"].ToString());
+							WWW www = new WWW(jsonData["buttons"][i]["image"].ToString());
 							yield return www;
 							parsejson.image = www.texture;
 							print("Downloading from the web");
 							parsejson.image = www.texture;
 							byte[] bytes = parsejson.image.EncodeToJPG();
 							if (string.IsNullOrEmpty(www.error))
-							System.IO.File.WriteAllBytes(Application.persistentDataPath + jsonvale["buttons"][i]["filename"].ToString(), bytes);
+							System.IO.File.WriteAllBytes(Application.persistentDataPath + jsonData["buttons"][i]["filename"].ToString(), bytes);
 						}
 						imageContainer.instance.images.Add(Sprite.Create(parsejson.image, new Rect(0, 0, parsejson.image.width, parsejson.image.height), new Vector2(0, 0)));
 					}
 				}
-				parsejson.link = jsonvale["buttons"][i]["link"].ToString();
+				parsejson.link = jsonData["buttons"][i]["link"].ToString();
 				parsejson.assingedButton = Instantiate(prefabButton, parent);
 				parsejson.assingedButton.image.sprite = imageContainer.instance.images[i];
 				parsejson.assingedButton.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
@@ -122,7 +122,7 @@ public class JSON_D : MonoBehaviour
 				{
 					imageContainer.iconsLoaded = true;
 				}
-				if (i == jsonvale["buttons"].Count - 1)
+				if (i == jsonData["buttons"].Count - 1)
 				{
 					initialized = true;
 					print("Initialized.");

@@ -172,7 +172,7 @@ public class LevelsArchitecture : MonoBehaviour
     /// Freezes the vehicle and turns on its ninth child for 5 seconds before the next objective.
     /// The child index depends on the vehicle prefab layout.
     /// </summary>
-    IEnumerator ScendoryObj()
+    IEnumerator SecondaryObj()
     {
         vehicle[GameConstants.vehicleNo].gameObject.GetComponent<Rigidbody>().isKinematic = true;
         vehicle[GameConstants.vehicleNo].gameObject.transform.GetChild(8).gameObject.SetActive(true);
@@ -193,7 +193,7 @@ public class LevelsArchitecture : MonoBehaviour
         {
             if (selectedLevel_Prefs == 1 || selectedLevel_Prefs == 7)
             {
-                StartCoroutine(ScendoryObj());
+                StartCoroutine(SecondaryObj());
             }
 
             else
@@ -254,7 +254,7 @@ public class LevelsArchitecture : MonoBehaviour
             ShipButtonsActive();
             if (selectedLevel_Prefs == 3 || selectedLevel_Prefs == 9)
             {
-                StartCoroutine(notSompleStart());
+                StartCoroutine(notSimpleStart());
             }
         }
         resetButton.SetActive(false);
@@ -324,7 +324,7 @@ public class LevelsArchitecture : MonoBehaviour
     {
         if (selectedLevel_Prefs != 10)
         {
-            StartCoroutine(notSompleStart());
+            StartCoroutine(notSimpleStart());
         }
        
         // The vehicle array index is fixed per type: 0 truck, 1 jeep, 2 trailer truck, 3 tank, 4
@@ -350,7 +350,7 @@ public class LevelsArchitecture : MonoBehaviour
         StartCoroutine(simplestart());
     }
 
-    IEnumerator notSompleStart()
+    IEnumerator notSimpleStart()
     {
         yield return new WaitForSeconds(2f);
         Gameplay_Script_Handler.gsh.display_objective_dailoug();

@@ -9,7 +9,7 @@ public class LookAt : MonoBehaviour {
     private Transform objectToLook;
 
     public Animator anim;
-    bool loookAt;
+    bool isWalking;
 
 	// Use this for initialization
 	void Start () {
@@ -27,7 +27,7 @@ public class LookAt : MonoBehaviour {
     public void StartWalking()
     {
         anim.SetBool("is_walk",true);
-        loookAt = true;
+        isWalking = true;
     }
     /// <summary>
     /// Uses the "Walk" animator parameter, where StartWalking uses "is_walk".
@@ -35,11 +35,11 @@ public class LookAt : MonoBehaviour {
     public void lastStartWalking()
     {
         anim.SetBool("Walk", true);
-        loookAt = true;
+        isWalking = true;
     }
     // Update is called once per frame
     void Update () {
-	    if(loookAt)
+	    if(isWalking)
         {
             transform.Translate(Vector3.forward * Time.deltaTime * 2f);
             transform.LookAt(objectToLook);

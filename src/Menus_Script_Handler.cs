@@ -12,7 +12,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
     public GameObject PlayButton, inAppSheet, RemoveAdsButton,  loadingScreenObject,main_menu_screen, mission_selection, unlockAllButton,restore;
     public GameObject[] level,  nextlevel;
     public int playerPrefUnlockValue;
-    Color aplhaValue;
+    Color alphaValue;
     Image img;
 
     public soundManagerGamePlay soundManagerGamePlayhandler;
