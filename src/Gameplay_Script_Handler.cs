@@ -511,7 +511,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 		soundManagerGamePlayHandler.playLevelComplete ();
 		Truck.GetComponent<Rigidbody>().isKinematic = true;
 		level_complete.SetActive(true);
-		ConsoliGSSUtills.logScreen ("Level Complete "+PlayerPrefs.GetInt ("Selected_level",1));
+		ConsoliGSSUtills.logScreen ("Level Complete "+PlayerPrefs.GetInt (GameConstants.currentLevelPref,1));
 		StartCoroutine(ShowAds());
 	}
 

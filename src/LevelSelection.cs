@@ -34,18 +34,18 @@ public class LevelSelection : MonoBehaviour {
 	void Start()
 	{
 		
-		Debug.Log("Open LevelOpen Level: "+PlayerPrefs.GetInt ("LevelOpen"));
+		Debug.Log("Open LevelOpen Level: "+PlayerPrefs.GetInt (GameConstants.unlockLevelPref));
 		 // Clamps LevelOpen to 1..25. A missing key reads as 0 and becomes 1.
-		 if (PlayerPrefs.GetInt ("LevelOpen") <= 0) {
-			PlayerPrefs.SetInt ("LevelOpen", 1);
+		 if (PlayerPrefs.GetInt (GameConstants.unlockLevelPref) <= 0) {
+			PlayerPrefs.SetInt (GameConstants.unlockLevelPref, 1);
 		} 
-		 if(PlayerPrefs.GetInt("LevelOpen") >= 25)
+		 if(PlayerPrefs.GetInt(GameConstants.unlockLevelPref) >= 25)
 			 {
-			PlayerPrefs.SetInt("LevelOpen",25);
+			PlayerPrefs.SetInt(GameConstants.unlockLevelPref,25);
 
 				
 			 }
-		levelOpen = PlayerPrefs.GetInt("LevelOpen");
+		levelOpen = PlayerPrefs.GetInt(GameConstants.unlockLevelPref);
 	}
 		
 	// Update is called once per frame
@@ -70,7 +70,7 @@ public class LevelSelection : MonoBehaviour {
 		}
 		}
 		// The unlock button shows while the current mission still has locked levels.
-		if (PlayerPrefs.GetInt ("LevelOpen") < MissionSelection.MissionSelect *5)
+		if (PlayerPrefs.GetInt (GameConstants.unlockLevelPref) < MissionSelection.MissionSelect *5)
 		{
 			unlockLevelBtn.SetActive (true);
 		}
@@ -131,8 +131,8 @@ public class LevelSelection : MonoBehaviour {
 	{
 		// Adds one unlocked level per completed video and reads levelOpen again, so that Update
 		// opens its button at once.
-		PlayerPrefs.SetInt("LevelOpen",PlayerPrefs.GetInt("LevelOpen") + 1);
-		levelOpen = PlayerPrefs.GetInt("LevelOpen");
+		PlayerPrefs.SetInt(GameConstants.unlockLevelPref,PlayerPrefs.GetInt(GameConstants.unlockLevelPref) + 1);
+		levelOpen = PlayerPrefs.GetInt(GameConstants.unlockLevelPref);
 		watchVideoPanel.SetActive (false);
 	}
 }
