@@ -72,9 +72,9 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 		int randProps = Random.Range(0,LevelProps.Length);
 		for (int i = 0; i < LevelProps.Length; i++) {
 			if(i == randProps){
-				LevelProps [i].gameObject.SetActive (true);
+				LevelProps [i].SetActive (true);
 			} else {
-				LevelProps [i].gameObject.SetActive (false);
+				LevelProps [i].SetActive (false);
 			}
 		}
 
@@ -129,7 +129,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
     void Update () 
 	{
 		if (isCameraGet) {
-			camPos.transform.localPosition = new Vector3 (Rcc_maincamera.transform.localPosition.x,Rcc_maincamera.transform.localPosition.y, Rcc_maincamera.transform.localPosition.z);
+			camPos.transform.localPosition = Rcc_maincamera.transform.localPosition;
 		}
 		if(Input.GetKeyDown(KeyCode.Escape))
 		pause_game_play();
@@ -180,7 +180,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 	{
 		// Stops the TimeScript timer while the in-game objective is shown. Ok_dailoug_pressed
 		// clears Stop again.
-		this.gameObject.GetComponent<TimeScript> ().Stop = true;
+		GetComponent<TimeScript> ().Stop = true;
 		objective_dailoug.SetActive (true);
 		objective_text_InGame(text);
 	}
@@ -248,7 +248,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 		if (skyboxrotation) {
 			lts.callDay_lightSystem();
 		}
-		this.gameObject.GetComponent<TimeScript> ().Stop = false;
+		GetComponent<TimeScript> ().Stop = false;
 		StartCoroutine(disable_game_play_buttons_on_start(2f));
 		isObjectiveOk = true;
 		Truck.GetComponent<Rigidbody>().isKinematic = false;
@@ -371,7 +371,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 		soundManagerGamePlayHandler.playButtonClickedSound();
 		Time.timeScale = 1;
 		// Reloads the current scene by name and resets the time scale first.
-		Application.LoadLevel (""+Application.loadedLevelName);
+		Application.LoadLevel (Application.loadedLevelName);
 	    ConsoliGSSUtills.hideBanner();
 	}
 
@@ -453,52 +453,52 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 		{
 
 			levelCompleteScore = 200;
-			ScoreText.text = string.Empty + (levelCompleteScore.ToString ());
+			ScoreText.text = levelCompleteScore.ToString ();
 		} 
 		else if (selectedLevel_Prefs == 2) 
 		{
 			levelCompleteScore = 350;
-			ScoreText.text = string.Empty + (levelCompleteScore.ToString ());
+			ScoreText.text = levelCompleteScore.ToString ();
 		}
 		else if (selectedLevel_Prefs == 3) 
 		{
 			levelCompleteScore = 520;
-			ScoreText.text = string.Empty + (levelCompleteScore.ToString ());
+			ScoreText.text = levelCompleteScore.ToString ();
 		}
 		else if (selectedLevel_Prefs == 4) 
 		{
 			levelCompleteScore = 640;
-			ScoreText.text = string.Empty + (levelCompleteScore.ToString ());
+			ScoreText.text = levelCompleteScore.ToString ();
 		}
 		else if (selectedLevel_Prefs == 5) 
 		{
 			levelCompleteScore = 700;
-			ScoreText.text = string.Empty + (levelCompleteScore.ToString ());
+			ScoreText.text = levelCompleteScore.ToString ();
 		}
 		else if (selectedLevel_Prefs == 6) 
 		{
 			levelCompleteScore = 900;
-			ScoreText.text = string.Empty + (levelCompleteScore.ToString ());
+			ScoreText.text = levelCompleteScore.ToString ();
 		}
 		else if (selectedLevel_Prefs == 7) 
 		{
 			levelCompleteScore = 1100;
-			ScoreText.text = string.Empty + (levelCompleteScore.ToString ());
+			ScoreText.text = levelCompleteScore.ToString ();
 		}
 		else if (selectedLevel_Prefs == 8) 
 		{
 			levelCompleteScore = 1250;
-			ScoreText.text = string.Empty + (levelCompleteScore.ToString ());
+			ScoreText.text = levelCompleteScore.ToString ();
 		}
 		else if (selectedLevel_Prefs == 9) 
 		{
 			levelCompleteScore = 1400;
-			ScoreText.text = string.Empty + (levelCompleteScore.ToString ());
+			ScoreText.text = levelCompleteScore.ToString ();
 		}
 		else if (selectedLevel_Prefs == 10) 
 		{
 			levelCompleteScore = 1500;
-			ScoreText.text = string.Empty + (levelCompleteScore.ToString ());
+			ScoreText.text = levelCompleteScore.ToString ();
 		}
 
 
@@ -523,7 +523,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 			// Only advances while the current level is below 11, then reloads scene 0. Otherwise
 			// only the banner is hidden.
 			if (PlayerPrefs.GetInt (GameConstants.currentLevelPref) < 11) {
-				PlayerPrefs.SetInt (GameConstants.currentLevelPref, (PlayerPrefs.GetInt (GameConstants.currentLevelPref, 1) + 1));
+				PlayerPrefs.SetInt (GameConstants.currentLevelPref, PlayerPrefs.GetInt (GameConstants.currentLevelPref, 1) + 1);
 				Rcc_maincamera.transform.localPosition = new Vector3 (camPos.transform.localPosition.x, camPos.transform.localPosition.y + 70 * Time.deltaTime, camPos.transform.localPosition.z);
 				selectedLevel_Prefs = PlayerPrefs.GetInt (GameConstants.currentLevelPref, 1);
 				SceneManager.LoadScene (0);

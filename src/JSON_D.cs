@@ -65,7 +65,7 @@ public class JSON_D : MonoBehaviour
 			if (string.IsNullOrEmpty(www.error))
 			{
 				Debug.Log("Downloading Success");
-				Debug.Log(string.Empty + www.text);
+				Debug.Log(www.text);
 				JsonContent = www.text;
 				StartCoroutine(Processjson(JsonContent));
 				imageContainer.jsonDownloaded = true;
@@ -87,29 +87,26 @@ public class JSON_D : MonoBehaviour
 			{
 				parseJSON parsejson = new parseJSON();
 				Debug.Log(Time.deltaTime);
+				if (imageContainer.instance.images.Count < count || imageContainer.instance.images[i] == null)
 				{
-					if (imageContainer.instance.images.Count < count || imageContainer.instance.images[i] == null)
+					if (File.Exists(Application.persistentDataPath + jsonData["buttons"][i]["filename"].ToString()))
 					{
-						if (System.IO.File.Exists(Application.persistentDataPath + jsonData["buttons"][i]["filename"].ToString()))
-						{
-							print("Loading from the device" + Application.persistentDataPath);
-							byte[] bytes = System.IO.File.ReadAllBytes(Application.persistentDataPath + jsonData["buttons"][i]["filename"].ToString());
-							parsejson.image = new Texture2D(8, 8);
-							parsejson.image.LoadImage(bytes);
-						}
-						else
-						{
-							WWW www = new WWW(jsonData["buttons"][i]["image"].ToString());
-							yield return www;
-							parsejson.image = www.texture;
-							print("Downloading from the web");
-							parsejson.image = www.texture;
-							byte[] bytes = parsejson.image.EncodeToJPG();
-							if (string.IsNullOrEmpty(www.error))
-							System.IO.File.WriteAllBytes(Application.persistentDataPath + jsonData["buttons"][i]["filename"].ToString(), bytes);
-						}
-						imageContainer.instance.images.Add(Sprite.Create(parsejson.image, new Rect(0, 0, parsejson.image.width, parsejson.image.height), new Vector2(0, 0)));
+						print("Loading from the device" + Application.persistentDataPath);
+						byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + jsonData["buttons"][i]["filename"].ToString());
+						parsejson.image = new Texture2D(8, 8);
+						parsejson.image.LoadImage(bytes);
 					}
+					else
+					{
+						WWW www = new WWW(jsonData["buttons"][i]["image"].ToString());
+						yield return www;
+						parsejson.image = www.texture;
+						print("Downloading from the web");
+						byte[] bytes = parsejson.image.EncodeToJPG();
+						if (string.IsNullOrEmpty(www.error))
+						File.WriteAllBytes(Application.persistentDataPath + jsonData["buttons"][i]["filename"].ToString(), bytes);
+					}
+					imageContainer.instance.images.Add(Sprite.Create(parsejson.image, new Rect(0, 0, parsejson.image.width, parsejson.image.height), new Vector2(0, 0)));
 				}
 				parsejson.link = jsonData["buttons"][i]["link"].ToString();
 				parsejson.assingedButton = Instantiate(prefabButton, parent);

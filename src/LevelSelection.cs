@@ -57,14 +57,14 @@ public class LevelSelection : MonoBehaviour {
 		// buttons 1 and 2 open.
 		if( i+1 <= levelOpen - 5*(MissionSelection.MissionSelect-1))
 		{
-			levelsContent[i].transform.GetComponent<Button>().interactable = true;
+			levelsContent[i].GetComponent<Button>().interactable = true;
 			levelsContent[i].transform.GetChild(1).gameObject.SetActive(false);
 			levelsContent[i].transform.GetChild(2).gameObject.SetActive(false);
 				
 		}
 		else
 		{
-			levelsContent[i].transform.GetComponent<Button>().interactable = false;
+			levelsContent[i].GetComponent<Button>().interactable = false;
 			levelsContent[i].transform.GetChild(1).gameObject.SetActive(true);
 			levelsContent[i].transform.GetChild(2).gameObject.SetActive(true);
 		}
@@ -119,7 +119,7 @@ public class LevelSelection : MonoBehaviour {
 
 	public void OnLoading()
 	{
-		loading.gameObject.SetActive(true);
+		loading.SetActive(true);
 	}
 
 	public void ShowRewardedVideo()

@@ -174,8 +174,8 @@ public class LevelsArchitecture : MonoBehaviour
     /// </summary>
     IEnumerator SecondaryObj()
     {
-        vehicle[GameConstants.vehicleNo].gameObject.GetComponent<Rigidbody>().isKinematic = true;
-        vehicle[GameConstants.vehicleNo].gameObject.transform.GetChild(8).gameObject.SetActive(true);
+        vehicle[GameConstants.vehicleNo].GetComponent<Rigidbody>().isKinematic = true;
+        vehicle[GameConstants.vehicleNo].transform.GetChild(8).gameObject.SetActive(true);
         yield return new WaitForSeconds(5f);
         Gameplay_Script_Handler.gsh.display_objective_dailoug_InGame(middleparking);
     }
@@ -247,7 +247,7 @@ public class LevelsArchitecture : MonoBehaviour
             Helicontrol.SetActive(true);
             Rcccontrol.SetActive(false);
             RcMainCam.SetActive(false);
-            Helicopter.gameObject.transform.GetChild(0).gameObject.SetActive(true);
+            Helicopter.transform.GetChild(0).gameObject.SetActive(true);
             // Counter was already incremented by Parking_Done (or is 1 at the start), so the parking
             // just shown is the one before it.
             HeliArrow.GetComponent<LookAtTargetController>().Target = ParkingObjects[Counter - 1].transform;
@@ -296,7 +296,7 @@ public class LevelsArchitecture : MonoBehaviour
         yield return new WaitForSeconds(3f);
         // Hides the vehicle's eighth child after 3 seconds, before the follow camera is switched
         // on.
-        vehicle[GameConstants.vehicleNo].gameObject.transform.GetChild(7).gameObject.SetActive(false);
+        vehicle[GameConstants.vehicleNo].transform.GetChild(7).gameObject.SetActive(false);
         RcMainCam.SetActive(true);
         RcMainCam.GetComponent<RCC_Camera>().SetPlayerCar(vehicle[GameConstants.vehicleNo]);
         // Devices with 256 MB or less get a 250 far clip; above 257 they get 500. At exactly 257
@@ -338,13 +338,13 @@ public class LevelsArchitecture : MonoBehaviour
         if (selectedLevel_Prefs == 10)
         {
             vehicle[GameConstants.vehicleNo].transform.position = trailertruckspawn.position;
-            vehicle[GameConstants.vehicleNo].transform.eulerAngles = trailertruckspawn.transform.eulerAngles;
+            vehicle[GameConstants.vehicleNo].transform.eulerAngles = trailertruckspawn.eulerAngles;
 
         }
         else
         {
             vehicle[GameConstants.vehicleNo].transform.position = truckspawn.position;
-            vehicle[GameConstants.vehicleNo].transform.eulerAngles = truckspawn.transform.eulerAngles;
+            vehicle[GameConstants.vehicleNo].transform.eulerAngles = truckspawn.eulerAngles;
         }
         ParkingObjects[0].SetActive(true);
         StartCoroutine(simplestart());
@@ -361,7 +361,7 @@ public class LevelsArchitecture : MonoBehaviour
 		GameConstants.vehicleNo = 0;
 		vehicle[GameConstants.vehicleNo].SetActive (true);
 		vehicle[GameConstants.vehicleNo].transform.position = truckspawn.position;
-		vehicle[GameConstants.vehicleNo].transform.eulerAngles = truckspawn.transform.eulerAngles;
+		vehicle[GameConstants.vehicleNo].transform.eulerAngles = truckspawn.eulerAngles;
         ParkingObjects[0].SetActive(true);
 		RcMainCam.SetActive (true);
         RcMainCam.GetComponent<RCC_Camera>().SetPlayerCar(vehicle[GameConstants.vehicleNo]);
@@ -381,7 +381,7 @@ public class LevelsArchitecture : MonoBehaviour
         GameConstants.vehicleNo = 1;
         vehicle[GameConstants.vehicleNo].SetActive (true);
 		vehicle [GameConstants.vehicleNo].transform.position = truckspawn.position; 
-		vehicle [GameConstants.vehicleNo].transform.eulerAngles = truckspawn.transform.eulerAngles;
+		vehicle [GameConstants.vehicleNo].transform.eulerAngles = truckspawn.eulerAngles;
 
         ParkingObjects[0].SetActive(true);
         StartCoroutine (CameraAnim ());
@@ -392,7 +392,7 @@ public class LevelsArchitecture : MonoBehaviour
         GameConstants.vehicleNo = 3;
         vehicle[GameConstants.vehicleNo].SetActive (true);
 		vehicle[GameConstants.vehicleNo].transform.position = truckspawn.position;
-		vehicle[GameConstants.vehicleNo].transform.eulerAngles =truckspawn.transform.eulerAngles;
+		vehicle[GameConstants.vehicleNo].transform.eulerAngles =truckspawn.eulerAngles;
 
         ParkingObjects[0].SetActive(true);
         StartCoroutine (CameraAnim());
@@ -402,7 +402,7 @@ public class LevelsArchitecture : MonoBehaviour
         GameConstants.vehicleNo = 4;
         vehicle[GameConstants.vehicleNo].SetActive (true);
 		vehicle [GameConstants.vehicleNo].transform.position = truckspawn.position; 
-		vehicle [GameConstants.vehicleNo].transform.eulerAngles = truckspawn.transform.eulerAngles;
+		vehicle [GameConstants.vehicleNo].transform.eulerAngles = truckspawn.eulerAngles;
         ParkingObjects[0].SetActive(true);
 
         RcMainCam.SetActive(true);
@@ -429,7 +429,7 @@ public class LevelsArchitecture : MonoBehaviour
         GameConstants.vehicleNo = 4;
         vehicle[GameConstants.vehicleNo].SetActive(true);
         vehicle[GameConstants.vehicleNo].transform.position = trailertruckspawn.position;
-        vehicle[GameConstants.vehicleNo].transform.eulerAngles = trailertruckspawn.transform.eulerAngles;
+        vehicle[GameConstants.vehicleNo].transform.eulerAngles = trailertruckspawn.eulerAngles;
         vehicle[GameConstants.vehicleNo].GetComponent<Rigidbody>().isKinematic = false;
         RcMainCam.SetActive(true);
         RcMainCam.GetComponent<RCC_Camera>().SetPlayerCar(vehicle[GameConstants.vehicleNo]);
@@ -453,7 +453,7 @@ public class LevelsArchitecture : MonoBehaviour
 		GameConstants.vehicleNo = 2;
 		vehicle[GameConstants.vehicleNo].SetActive (true);
 		vehicle[GameConstants.vehicleNo].transform.position = trailertruckspawn.position;
-		vehicle[GameConstants.vehicleNo].transform.eulerAngles = trailertruckspawn.transform.eulerAngles;
+		vehicle[GameConstants.vehicleNo].transform.eulerAngles = trailertruckspawn.eulerAngles;
         RcMainCam.GetComponent<RCC_Camera>().SetPlayerCar(vehicle[GameConstants.vehicleNo]);
         if (SystemInfo.graphicsMemorySize <= 256)
         {
@@ -474,10 +474,9 @@ public class LevelsArchitecture : MonoBehaviour
         print("bus level");
         GameConstants.vehicleNo = 6;
         vehicle[GameConstants.vehicleNo].SetActive(true);
-        vehicle[GameConstants.vehicleNo].SetActive(true);
         RcMainCam.SetActive(true);
         vehicle[GameConstants.vehicleNo].transform.position = trailertruckspawn.position;
-        vehicle[GameConstants.vehicleNo].transform.eulerAngles = trailertruckspawn.transform.eulerAngles;
+        vehicle[GameConstants.vehicleNo].transform.eulerAngles = trailertruckspawn.eulerAngles;
         ParkingObjects[0].SetActive(true);
         RcMainCam.GetComponent<RCC_Camera>().SetPlayerCar(vehicle[GameConstants.vehicleNo]);
         StartCoroutine("simplestart");

@@ -26,10 +26,10 @@ public class LocalInterstitialCall : MonoBehaviour
 
 		InterstAdCanvas = transform.GetChild(0).gameObject;
 		MoreAppsCanvas = transform.GetChild(1).gameObject;
-		ExitButton = MoreAppsCanvas.transform.GetChild(0).transform.Find("exit").gameObject;
-		MoreappsButton = MoreAppsCanvas.transform.GetChild(0).transform.Find("MoreApps").gameObject;
-		RateusButton = MoreAppsCanvas.transform.GetChild(0).transform.Find("RateUs").gameObject;
-		BackButton = MoreAppsCanvas.transform.GetChild(0).transform.Find("No").gameObject;
+		ExitButton = MoreAppsCanvas.transform.GetChild(0).Find("exit").gameObject;
+		MoreappsButton = MoreAppsCanvas.transform.GetChild(0).Find("MoreApps").gameObject;
+		RateusButton = MoreAppsCanvas.transform.GetChild(0).Find("RateUs").gameObject;
+		BackButton = MoreAppsCanvas.transform.GetChild(0).Find("No").gameObject;
 	}
 
 	// Update is called once per frame

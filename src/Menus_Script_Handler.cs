@@ -81,7 +81,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
         // Unlocking level 5 opens mission 2 and level[5].
         if (PlayerPrefs.GetInt(GameConstants.unlockLevelPref, 1) >= 5)
         {
-            Mission2.gameObject.GetComponent<Button>().interactable = true;
+            Mission2.GetComponent<Button>().interactable = true;
             level[5].GetComponent<Button>().interactable = true;
             level[5].transform.GetChild(0).GetComponent<Image>().enabled = false;
             level[5].transform.GetChild(1).GetComponent<Image>().enabled = false;
